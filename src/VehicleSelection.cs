@@ -119,6 +119,7 @@ public class VehicleSelection : MonoBehaviour {
         {
             activeObjectIdx = vehicleList.Length - 1;
         }
+        setAllGameObjectFalse(vehicleList);
         setGameObjectActive(vehicleList, activeObjectIdx);
         // vehicleprice must be at least as long as vehicleList or this throws on the last index.
         vehiclepricetxt.text = string.Empty + vehicleprice[activeObjectIdx] + "$";
@@ -134,6 +135,7 @@ public class VehicleSelection : MonoBehaviour {
         {
             activeObjectIdx = 0;
         }
+        setAllGameObjectFalse(vehicleList);
         setGameObjectActive(vehicleList, activeObjectIdx);
         vehiclepricetxt.text = string.Empty + vehicleprice[activeObjectIdx] + "$";
     }
