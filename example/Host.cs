@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public static class Host
 {
-	public const int LevelCount = 5;
+	const int LevelCount = 5;
 	static readonly int[] prices = { 0, 100, 200, 300, 400 };
 
 	public static void Main ()
@@ -48,11 +48,16 @@ public static class Host
 				Engine.Frame ();
 				break;
 			case "drag":
+				EventTrigger area = UnityEngine.Object.FindObjectOfType<EventTrigger> ();
+				if (!area) {
+					Console.WriteLine ("Error: no drag area in this scene");
+					break;
+				}
 				Input.axes ["Mouse X"] = float.Parse (words [1], CultureInfo.InvariantCulture);
 				Input.axes ["Mouse Y"] = float.Parse (words [2], CultureInfo.InvariantCulture);
-				Drag (EventTriggerType.Drag);
+				Drag (area, EventTriggerType.Drag);
 				Engine.Frame ();
-				Drag (EventTriggerType.EndDrag);
+				Drag (area, EventTriggerType.EndDrag);
 				break;
 			case "enter":
 				GameObject other = GameObject.FindWithTag (words [1]);
@@ -90,9 +95,9 @@ public static class Host
 			type.GetMethod (parts [1]).Invoke (target, args.Length == 0 ? null : args);
 	}
 
-	static void Drag (EventTriggerType type)
+	static void Drag (EventTrigger area, EventTriggerType type)
 	{
-		foreach (EventTrigger.Entry entry in UnityEngine.Object.FindObjectOfType<EventTrigger> ().triggers.Where (e => e.eventID == type))
+		foreach (EventTrigger.Entry entry in area.triggers.Where (e => e.eventID == type))
 			entry.callback.Invoke (new PointerEventData ());
 	}
 
