@@ -31,7 +31,7 @@ public class LookAtCheckPoint : MonoBehaviour
 
 	void OnTriggerEnter(Collider other)
 	{
-		if (other.gameObject.tag == "EndPoint") 
+		if (other.gameObject.tag == "EndPoint" && !isGameCompleted) 
 		{
 			// The level counts as passed only when score is at least scoress; an equal score
 			// passes.
@@ -62,7 +62,7 @@ public class LookAtCheckPoint : MonoBehaviour
 
 			}
 		}
-		if (other.gameObject.tag == "GameOver") {
+		if (other.gameObject.tag == "GameOver" && !isGameCompleted) {
 			Debug.Log ("okie");
 			PlayerPrefs.SetInt ("Earning", 0);
 			PlayerPrefs.SetInt ("Time", 0);
