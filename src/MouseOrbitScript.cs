@@ -66,17 +66,16 @@ public class MouseOrbitScript : MonoBehaviour
 			// Lerp with lerpSpeed*deltaTime eases the camera in; at 15 and 60 fps each frame
 			// covers about a quarter of the gap.
 			transform.rotation = Quaternion.Lerp (transform.rotation, rotation, lerpSpeed * Time.deltaTime);
-			transform.position = Vector3.Lerp (transform.transform.position, position, lerpSpeed * Time.deltaTime);
+			transform.position = Vector3.Lerp (transform.position, position, lerpSpeed * Time.deltaTime);
 		}
 		else 
 		{
-			y = y;
 			y = ClampAngle (y, yMinLimit, yMaxLimit);
 			rotation =  Quaternion.Euler (y, x, 0);
 			position = rotation * new Vector3(0.0f, 0.0f, -distance) + target.position;
 
 			transform.rotation = Quaternion.Lerp (transform.rotation, rotation, lerpSpeed * Time.deltaTime);
-			transform.position = Vector3.Lerp (transform.transform.position, position, lerpSpeed * Time.deltaTime);
+			transform.position = Vector3.Lerp (transform.position, position, lerpSpeed * Time.deltaTime);
 		}
 	}
 
