@@ -169,7 +169,7 @@ public class LevelselectionScore : MonoBehaviour {
 			
 			// Progress runs 0 to 1 and is scaled by 100, so the slider is assumed to have a 0 to
 			// 100 range.
-			loadingbar.value = (float)async.progress *100f;
+			loadingbar.value = async.progress *100f;
 			yield return null;
 		}
 	}

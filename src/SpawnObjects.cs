@@ -59,7 +59,7 @@ public class SpawnObjects : MonoBehaviour {
 			Vector3 randomPosition = gameObject.transform.position + new Vector3 (Random.Range (-objectsize.x / 2, objectsize.x / 2),
 				Random.Range (-objectsize.y  / 2, objectsize.y / 2), Random.Range (-objectsize.z / 2, objectsize.z / 2));
 			
-			GameObject instantiatedItem = Instantiate (objecttoinit, randomPosition, Quaternion.identity) as GameObject;
+			Instantiate (objecttoinit, randomPosition, Quaternion.identity);
 
 		}
 		count ++;
